@@ -1584,11 +1584,11 @@ public class GameManager : Photon.MonoBehaviour
 
 
 	//The following variables are related to board state
-	int [][] neighboringSpaces;
-	int [] redPos = new int[5];
-	int [] bluPos = new int[5];
+	public int [][] neighboringSpaces;
+	public int [] redPos = new int[5];
+	public int [] bluPos = new int[5];
 	int [] empty = new int[10];
-	int [][] winCombinations;
+	public int [][] winCombinations;
 	GameObject [] leaves;
 
 	//The following variables are used when instantiating game pieces to snapping locations of the board pieces
