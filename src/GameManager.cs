@@ -958,7 +958,7 @@ public class GameManager : Photon.MonoBehaviour
         optionsButton.SetActive(true);
         //Sets tie button size
         tieButton.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 100);
-        tieButton.GetComponentInChildren<Text>().fontSize = 30;
+        tieButton.GetComponentInChildren<Text>(true).fontSize = 30;	//the tie button may still be hidden after a tie offer
 
         //Sets forfeit button size
         forfeitButton.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 100);

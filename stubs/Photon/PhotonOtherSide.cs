@@ -1,6 +1,6 @@
-// Stand-in for Photon PUN classic, the other side: with no server behind PhotonNetwork, the start or a
-// test plays the other players here (join, leave, RPCs, events, a failing connection) and reads what
-// the local player sent them.
+// Stand-in for Photon PUN classic, which reaches no server; this is its other side: the start or a test
+// plays the other players here (join, leave, RPCs, events, a failing connection) and reads what the
+// local player sent them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
