@@ -290,11 +290,13 @@ public static class Scenes
         music.AddComponent<soundOptions>();
         music.AddComponent<challengeLobbyMusicScript>();
 
-        // Multiplayer on the canvas that holds its popups: what it keeps through scene loads is this one tree, and
-        // networkDisconnectScript destroys it whole (Multiplayer tags its object "MultiplayerChat")
+        // Multiplayer on an object of its own, which it keeps through scene loads (the popups, under the lobby's
+        // canvas, are not roots and so are not kept); networkDisconnectScript destroys it by the tag "MultiplayerChat"
+        GameObject manager = Ui("Lobby Manager", null, null);
+        Multiplayer mp = manager.AddComponent<Multiplayer>();
+        mp.canvas = manager.AddComponent<Canvas>();
         GameObject canvas = Ui("Lobby Canvas", null, null);
-        Multiplayer mp = canvas.AddComponent<Multiplayer>();
-        mp.canvas = canvas.AddComponent<Canvas>();
+        canvas.AddComponent<Canvas>();
         ChallengeMenu lobbyMenu = canvas.AddComponent<ChallengeMenu>();
         networkDisconnectScript disconnect = canvas.AddComponent<networkDisconnectScript>();
 

@@ -478,6 +478,7 @@ public class Multiplayer : Photon.MonoBehaviour
                 break;
 
             case (byte)eventList.ChallengeDenied:
+                IssueChallengeTimer = 20f;
                 challengeSent.SetActive(false);
                 denyChallengeText.SetActive(true);
                 break;

@@ -33,8 +33,9 @@ namespace UnityEngine
         {
             GameObject g = target is Component ? ((Component)target).gameObject : target as GameObject;
             if (ReferenceEquals(g, null)) return;
-            while (g.transform.parent != null) g = g.transform.parent.gameObject;
-            g.kept = true;
+            // as in Unity, only a root object is kept
+            if (g.transform.parent != null) Engine.Write("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else g.kept = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
