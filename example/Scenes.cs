@@ -37,12 +37,15 @@ public static class Scenes
         // The older sliding SVG menu ("Sliding ...") comes first, so that its exit button is the first object tagged
         // "Exit Button" (MoveObject and MenuController look it up; MenuControlleriTween only reads the clicked
         // object's tag).
+        // The exit button is made before its menu, so that in the frame of its click its MenuController moves the
+        // menu away before MoveObject, finding the menu in place, would show the button again.
+        GameObject oldExit = Svg("Sliding Exit Button", null, "Exit Button");
         GameObject oldMain = Svg("Sliding Main Menu", null, null, 600, 400, 0);
+        oldExit.transform.SetParent(oldMain.transform, false);
         MoveObject slideIn = oldMain.AddComponent<MoveObject>();
         slideIn.position = new Vector3(600, 0, 0);
         slideIn.speed = 400;
         GameObject oldExitMenu = Svg("Sliding Exit Menu", null, null, 600, 700, 0);
-        GameObject oldExit = Svg("Sliding Exit Button", oldMain, "Exit Button");
         oldExit.GetComponent<SVGRenderer>().enabled = false;    // shown by MoveObject once the menu is in place
         oldExit.AddComponent<BoxCollider>();
         Slide(oldExit, oldExitMenu, new Vector3(600, 0, 0), oldMain, new Vector3(600, -600, 0), 600, true);

@@ -51,9 +51,9 @@ public class MenuController : MonoBehaviour
 			print ("Hiding");
         }
 
-		// This is checked every frame, so a menu already resting at positionToHide switches to
-		// showing even without a click.
-		if (menuToHide.gameObject.transform.position == positionToHide)
+		// Only a menu being hidden switches to showing once it arrives, so that a menu resting at
+		// positionToHide does not start this button's menu without a click.
+		if (hidingActiveMenu == true && menuToHide.gameObject.transform.position == positionToHide)
         {
 			print ("Menu hidden");
             hidingActiveMenu = false;
