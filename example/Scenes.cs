@@ -313,19 +313,7 @@ public static class Scenes
 
         // the challenger picks a character, then sends the challenge
         GameObject p1 = Ui("Player 1 Character Selection", canvas, "characterSelectionP1");
-        ToggleGroup p1Group = Group("Player 1 Characters", p1, true);
-        string[] characters = { "Pinky", "Bluey", "Slimey", "Yeti" };
-        for (int i = 0; i < 4; i++)
-        {
-            int character = i + 1;
-            MakeToggle("P1 " + characters[i] + " Toggle", p1, p1Group, false, on =>
-            {
-                if (on)
-                {
-                    mp.changeCharacterPlayer1(character);
-                }
-            });
-        }
+        CharacterToggles("P1", p1, Group("Player 1 Characters", p1, true), new string[4], mp.changeCharacterPlayer1);
         MakeButton("Send Challenge Button", p1, "Challenge", () => mp.p1SelectConfirm(), "challengeButton");
 
         // the challenged player: the challenger's name, another character, then accept or deny. The name is written
@@ -345,19 +333,8 @@ public static class Scenes
             mp.DisableChallengeBox();
         }, "ChallengeMenuNo");
         GameObject p2 = Ui("Character Selection", canvas, "characterSelection");
-        ToggleGroup p2Group = Group("Player 2 Characters", p2, true);
-        string[] tags = { "PinkyToggle", "BlueyToggle", "SlimeyToggle", "YetiToggle" };
-        for (int i = 0; i < 4; i++)
-        {
-            int character = i + 1;
-            MakeToggle("P2 " + characters[i] + " Toggle", p2, p2Group, false, on =>
-            {
-                if (on)
-                {
-                    mp.changeCharacterPlayer2(character);
-                }
-            }, tags[i]);
-        }
+        CharacterToggles("P2", p2, Group("Player 2 Characters", p2, true), new[] { "PinkyToggle", "BlueyToggle", "SlimeyToggle", "YetiToggle" },
+            mp.changeCharacterPlayer2);
 
         // popups
         Popup("Challenge Sent", canvas, "ChallengeSent", "Your challenge has been sent. Waiting for a reply...", null, null);
@@ -660,6 +637,23 @@ public static class Scenes
             toggle.onValueChanged.AddListener(changed);
         }
         return toggle;
+    }
+
+    // A lobby player's four characters, in a group: turning one on picks it (1 to 4).
+    static void CharacterToggles(string prefix, GameObject parent, ToggleGroup group, string[] tags, Action<int> pick)
+    {
+        string[] characters = { "Pinky", "Bluey", "Slimey", "Yeti" };
+        for (int i = 0; i < 4; i++)
+        {
+            int character = i + 1;
+            MakeToggle(prefix + " " + characters[i] + " Toggle", parent, group, false, on =>
+            {
+                if (on)
+                {
+                    pick(character);
+                }
+            }, tags[i]);
+        }
     }
 
     static Slider MakeSlider(string name, GameObject parent, string tag, UnityAction<float> changed)
