@@ -79,11 +79,8 @@ public static class PhotonOtherSide
 		PhotonNetwork.failing = true;
 		if (PhotonNetwork.isConnected)
 		{
-			PhotonNetwork.isConnected = false;
-			PhotonNetwork.currentRoom = null;
-			PhotonNetwork.player.ID = -1;
 			PhotonNetwork.Queue("OnConnectionFail");
-			PhotonNetwork.Queue("OnDisconnectedFromPhoton");
+			PhotonNetwork.Disconnect();
 		}
 	}
 
