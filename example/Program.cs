@@ -146,7 +146,7 @@ public static class Program
                         }
                         Engine.Hover(go);
                         Action handler;
-                        if (hovered != null && Scenes.HoverExit.TryGetValue(hovered, out handler))
+                        if (hovered != null && hovered.activeInHierarchy && Scenes.HoverExit.TryGetValue(hovered, out handler))
                         {
                             handler();
                         }

@@ -293,8 +293,7 @@ public static class Scenes
         music.AddComponent<soundOptions>();
         music.AddComponent<challengeLobbyMusicScript>();
 
-        // Multiplayer on an object of its own, which it keeps through scene loads (the popups, under the lobby's
-        // canvas, are not roots and so are not kept); networkDisconnectScript destroys it by the tag "MultiplayerChat"
+        // Multiplayer on an object of its own; networkDisconnectScript destroys it by the tag "MultiplayerChat"
         GameObject manager = Ui("Lobby Manager", null, null);
         Multiplayer mp = manager.AddComponent<Multiplayer>();
         mp.canvas = manager.AddComponent<Canvas>();
@@ -317,11 +316,9 @@ public static class Scenes
         MakeButton("Send Challenge Button", p1, "Challenge", () => mp.p1SelectConfirm(), "challengeButton");
 
         // the challenged player: the challenger's name, another character, then accept or deny. The name is written
-        // while the challenge menu is still hidden, so its text stands beside the menu; ChallengeDenied clears the
-        // first Text in the menu, its prompt.
+        // while the challenge menu is still hidden, so its text stands beside the menu.
         Label("Challenge Text", canvas, "", "ChallengeMenuText");
         GameObject challenge = Ui("Challenge Menu", canvas, "ChallengeMenu");
-        Label("Challenge Prompt", challenge, "", null);
         mp.challengeAccept = MakeButton("Accept Challenge Button", challenge, "Yes", () =>
         {
             mp.ChallengeAccepted();

@@ -1053,7 +1053,7 @@ public class GameManager : Photon.MonoBehaviour
 		{
 			view.RPC("networkForfeit",PhotonTargets.Others);
 			tieWaitingImage.SetActive(false);
-			displayLossScreen();
+			multiplayerForfeit(!singlePlayerInfo.firstPlayer);
 		}
 	}
     public void disableButtons()
@@ -1067,7 +1067,7 @@ public class GameManager : Photon.MonoBehaviour
 	{
 		tieDialogue.SetActive(false);
 		GameObject.FindGameObjectWithTag("Game Manager").GetComponent<GameManager>().tieWaitingImage.SetActive(false);
-		displayWonScreen();
+		multiplayerForfeit(singlePlayerInfo.firstPlayer);
 	}
 
     

@@ -242,16 +242,6 @@ public class Multiplayer : Photon.MonoBehaviour
         chat.tag = "MultiplayerChat";
         view = gameObject.AddComponent<PhotonView>();
 
-        // These objects survive scene loads so that challenge popups still exist after the board
-        // loads.
-        DontDestroyOnLoad(view);
-        DontDestroyOnLoad(challengeDeny);
-        DontDestroyOnLoad(challengeMenu);
-        DontDestroyOnLoad(ChallengeText);
-        DontDestroyOnLoad(challengeSent);
-        DontDestroyOnLoad(canvas);
-        DontDestroyOnLoad(challengeTimedOut);
-
         // All popups start hidden; the later handlers switch them on.
         characterSelectionP1.SetActive(false);
         characterSelection.SetActive(false);
@@ -264,6 +254,12 @@ public class Multiplayer : Photon.MonoBehaviour
 
         // Subscribes to every raised event; OnEvent filters by code.
         PhotonNetwork.OnEventCall += OnEvent;
+    }
+
+    void OnDestroy()
+    {
+        // A lobby that is gone answers no more events.
+        PhotonNetwork.OnEventCall -= OnEvent;
     }
 
     void OnJoinedRoom()
@@ -431,6 +427,8 @@ public class Multiplayer : Photon.MonoBehaviour
         }
         else
         {
+            // Stops the countdown started in p1SelectConfirm.
+            IssueChallengeTimer = 20f;
             busyPopup.SetActive(true);
         }
     }
@@ -492,6 +490,7 @@ public class Multiplayer : Photon.MonoBehaviour
                 }
                 else
                 {
+                    windowUp = false;
                     characterSelection.SetActive(false);
                     challengeMenu.SetActive(false);
                 }
@@ -604,7 +603,7 @@ public class Multiplayer : Photon.MonoBehaviour
         raiseEventOptions = new RaiseEventOptions();
         raiseEventOptions.TargetActors = new int[] { challengerID };
         // Clears the prompt text before the next challenge.
-        challengeMenu.GetComponentInChildren<Text>().text = string.Empty;
+        ChallengeText.GetComponentInChildren<Text>().text = string.Empty;
         PhotonNetwork.RaiseEvent((byte)eventList.ChallengeDenied, null, reliable, raiseEventOptions);
     }
 

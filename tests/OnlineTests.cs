@@ -78,6 +78,61 @@ public class OnlineTests : SceneTest
     }
 
     [Fact]
+    public void SecondLobbyVisitHasOneLobbyThatChallengesWithTheNewPick()
+    {
+        EnterLobby();
+        PhotonOtherSide.Join("Bob");
+        Do("press Go Back Button");
+        Engine.Run(0.1f);
+        Assert.Equal(Scenes.Menu, Engine.SceneName);
+        Assert.DoesNotContain("Bob", Engine.GuiLines);
+
+        EnterLobby();
+        PhotonOtherSide.Join("Bob");
+        Engine.Frame();
+        Assert.Single(Engine.GuiLines, "Bob");
+        Do("gui Bob", "toggle P1 Slimey Toggle", "press Send Challenge Button");
+        Assert.Contains("event 0 (3) to [2]", PhotonOtherSide.Sent);
+
+        // Bob accepts with Yeti: only this visit's lobby answers
+        PhotonOtherSide.RaiseEvent(2, 1, 4);
+        Engine.Run(0.1f);
+        Assert.Equal(Scenes.Board, Engine.SceneName);
+        Assert.Equal(new[] { 1, 2 }, singlePlayerInfo.playerPair);
+        Assert.Equal(4, singlePlayerInfo.prefabSelectionPlayer2);
+        Assert.DoesNotContain(Log, l => l.Contains("Exception") || l.Contains("in a room"));
+    }
+
+    [Fact]
+    public void BusyPopupClosesAfterAnIncomingChallengeTimedOut()
+    {
+        EnterLobby();
+        PhotonOtherSide.Join("Bob");
+        PhotonOtherSide.Join("Carol");
+        PhotonOtherSide.RaiseEvent(2, 0, 1);
+        PhotonOtherSide.RaiseEvent(2, 3, null);
+        Do("press Timed Out OK Button");
+        PhotonOtherSide.Rpc(3, "SetPlayerBusy");
+        Do("gui Carol", "press Busy OK Button");
+        Assert.False(Shown("Busy Popup"));
+        Assert.True(Shown("Go Back Button"));
+    }
+
+    [Fact]
+    public void ChosenPlayerTurningBusyDuringThePickGivesThePopupAndNoCountdown()
+    {
+        EnterLobby();
+        PhotonOtherSide.Join("Bob");
+        Do("gui Bob");
+        PhotonOtherSide.Rpc(2, "SetPlayerBusy");
+        Do("toggle P1 Slimey Toggle", "press Send Challenge Button");
+        Engine.Run(16);
+        Assert.True(Shown("Busy Popup"));
+        Assert.DoesNotContain(PhotonOtherSide.Sent, s => s.StartsWith("event"));
+        Assert.DoesNotContain(Log, l => l.Contains("Exception"));
+    }
+
+    [Fact]
     public void NamelessPlayerIsCalledByItsNumber()
     {
         Load(Scenes.Lobby);
@@ -164,6 +219,7 @@ public class OnlineTests : SceneTest
 
         Assert.Contains("event 2 (null) to [2]", PhotonOtherSide.Sent);
         Assert.False(Shown("Challenge Menu"));
+        Assert.Equal("", Find("Challenge Text").GetComponent<Text>().text);
         Engine.Frame();
         Assert.Equal(Scenes.Lobby, Engine.SceneName);
         Assert.Contains("Bob", Engine.GuiLines);
@@ -234,13 +290,20 @@ public class OnlineTests : SceneTest
     }
 
     [Fact]
-    public void ForfeitReachesTheOtherSide()
+    public void ForfeitReachesTheOtherSideAndEndsTheGame()
     {
         StartMatch();
         Do("press Forfeit Button", "press Forfeit Yes Button");
         Assert.Contains("rpc networkForfeit() to Others", PhotonOtherSide.Sent);
         Assert.True(Shown("Lose Message"));
+        Assert.False(Shown("Win Message"));
         Assert.False(Shown("Forfeit Button"));
+        Assert.Equal("Game over", Find("Turn Text").GetComponent<Text>().text);
+
+        // the other player then goes back to the lobby: no dialogue opens over the end screen
+        PhotonOtherSide.Leave(2);
+        Engine.Frame();
+        Assert.False(Shown("Opponent Left Message"));
     }
 
     [Fact]
@@ -251,6 +314,7 @@ public class OnlineTests : SceneTest
         Engine.Frame();
         Assert.True(Shown("Win Message"));
         Assert.False(Shown("Lose Message"));
+        Assert.Equal("Game over", Find("Turn Text").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the host's side. Engine keeps the scene, runs frames on a fixed
-// time step (mouse messages, Start, Update, coroutines, OnGUI, destroys, scene loads) and lets the start and
-// the tests drive input. Time, Debug, Application and SceneManager live here too. Nothing is drawn.
+// time step (mouse messages, Start, Update, coroutines, OnGUI, destroys with OnDestroy, scene loads) and lets
+// the start and the tests drive input. Time, Debug, Application and SceneManager live here too. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -401,7 +401,7 @@ namespace UnityEngine
             Component c = o as Component;
             if (g != null) DestroyTree(g);
             else if (c is Transform) Write("Destroying the transform component is not permitted.");
-            else if (c != null) { c.gameObject.components.Remove(c); c.destroyed = true; }
+            else if (c != null) { Destroyed(c); c.gameObject.components.Remove(c); }
             else o.destroyed = true;
         }
 
@@ -411,9 +411,17 @@ namespace UnityEngine
             g.transform.Link(null);
             scene.Remove(g);
             prefabs.Remove(g);
-            foreach (Component c in g.components) c.destroyed = true;
+            foreach (Component c in g.components.ToArray()) Destroyed(c);
             g.destroyed = true;
             if (ReferenceEquals(hovered, g)) hovered = null;
+        }
+
+        // As in Unity, a script that has awoken gets OnDestroy as it goes.
+        static void Destroyed(Component c)
+        {
+            MonoBehaviour b = c as MonoBehaviour;
+            if (b != null && b.awoken && !b.destroyed) Call(b, "OnDestroy");
+            c.destroyed = true;
         }
 
         static void DoLoad()
