@@ -83,11 +83,13 @@ public class GameManager : Photon.MonoBehaviour
     public static GameManager instance = null;
 
 	//basic singleton class set up that guarantees there is only one GameManager and that it is accessible from everywhere
+	//a manager kept from an earlier board goes with its object, since its references belong to that board
     void Awake (){
         if (instance == null) {
             instance = this;
         } else if (instance != this) {
-            Destroy(instance);
+            Destroy(instance.gameObject);
+            instance = this;
         }
 		leaves = GameObject.FindGameObjectsWithTag("Leaves");
 		foreach (GameObject a in leaves)
@@ -822,11 +824,11 @@ public class GameManager : Photon.MonoBehaviour
         bool isMute = GetComponent<AudioSource>().mute;
         if (isMute)
         {
-            GetComponent<AudioSource>().mute = true;
+            GetComponent<AudioSource>().mute = false;
         }
         else
         {
-            GetComponent<AudioSource>().mute = false;
+            GetComponent<AudioSource>().mute = true;
         }
     }
 

@@ -559,11 +559,11 @@ public class MenuControlleriTween : MonoBehaviour
     //if enter key is pressed load lobby
     void OnGUI()
     {
-        // OnGUI can run several times per frame and for both key down and key up, so Return may
-        // call CheckPlayerName more than once.
+        // OnGUI can run several times per frame and for both key down and key up, so only the key
+        // down event of Return calls CheckPlayerName.
         Event e = Event.current;
 
-        if (activeMenu.tag == "Choose Name Menu" && e.keyCode == KeyCode.Return)
+        if (activeMenu.tag == "Choose Name Menu" && e.type == EventType.KeyDown && e.keyCode == KeyCode.Return)
         {
             CheckPlayerName();
         }

@@ -40,6 +40,11 @@ public class MiniMenu : MonoBehaviour
 			SoundOff.SetActive(true);
 			AudioListener.volume = 0;
         }
+        else
+        {
+            // The last volume above zero, so unmuting after the slider muted restores it.
+            soundMemory = volumeSliderValue;
+        }
 
 		if (AudioListener.volume == 0) {
 			soundOptions.masterValue = 0;

@@ -142,11 +142,12 @@ public class menuScript : MonoBehaviour {
 		singlePlayerInfo.firstPlayer = true; // True because it is the first player to join 
 		singlePlayerInfo.PlayerGoFirst = true;
 		singlePlayerInfo.playerName = multiplayerMenu.GetComponentInChildren<InputField>().text;
-		// With an empty name the multiplayer canvas is hidden instead of loading the lobby.
+		// With an empty name the multiplayer canvas is hidden and the start menu shown instead of loading the lobby.
 		if(singlePlayerInfo.playerName != string.Empty)
 			PhotonNetwork.LoadLevel("ChallengeLobby");
 		else {
 			multiplayerMenu.enabled = false;
+			startMenu.enabled = true;
 			startText.enabled = true;
 			exitText.enabled = true;
 		}

@@ -111,6 +111,11 @@ public class BoardTests : SceneTest
         Assert.False(Manager.overlordEvolvedP1.activeSelf || Manager.overlordEvolvedP2.activeSelf);
         Assert.True(Find("Camera P1").activeSelf);
         Assert.Equal("Your turn", TurnText());
+
+        // a manager kept from an earlier board gives way to the new board's
+        Load(Scenes.Board);
+        Assert.Single(Engine.Objects, o => o.tag == "Game Manager");
+        Assert.Same(GameManager.instance, Manager);
     }
 
     [Fact]

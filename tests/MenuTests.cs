@@ -173,6 +173,9 @@ public class MenuTests : SceneTest
         Do("slide Volume Slider 0.5");
         Assert.Equal(0.5f, AudioListener.volume);
         Assert.Equal(0.5f, soundOptions.masterValue);
+        Do("slide Volume Slider 0", "click Mini Menu");
+        Assert.Equal(0.5f, AudioListener.volume);
+        Assert.True(Find("Sound On").activeSelf);
 
         AudioSource music = Find("Music").GetComponent<AudioSource>();
         Do("click Music Switch");
