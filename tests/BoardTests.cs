@@ -1,5 +1,5 @@
-// The board: set-up, moving, evolving and winning, tie, forfeit and the in-game panel (DESIGN.md jobs 6, 7, 8,
-// 10-13, 19), played through the start's board scene, its commands and the scripts' own handlers.
+// The board: set-up, moving, evolving and winning, tie, forfeit and the in-game panel, played through the
+// start's board scene, its commands and the scripts' own handlers.
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;

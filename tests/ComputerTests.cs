@@ -1,4 +1,4 @@
-// The computer opponent (job 9: EasyAI, MediumAI, AIScript) on the Board scene as the start builds it, and the
+// The computer opponent (EasyAI, MediumAI, AIScript) on the Board scene as the start builds it, and the
 // rules of its search. The search is unseeded (System.Random), so the game tests check that the answer is legal
 // and the turn comes back; the rule tests use positions where the rules force the move.
 using System.Diagnostics;

@@ -1,5 +1,5 @@
 // The main menu scene: menus, help and tutorial, options, single-player and online entry, sound, the older
-// menus and the decorations and effects (DESIGN.md jobs 1-6, 18, 19), through the start's menu scene and commands.
+// menus and the decorations and effects, through the start's menu scene and commands.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

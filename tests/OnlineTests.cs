@@ -1,4 +1,4 @@
-// Online play (jobs 14 to 17: the lobby, challenges, the match and the chat) through the start's scenes, with
+// Online play (the lobby, challenges, the match and the chat) through the start's scenes, with
 // PhotonOtherSide playing Bob, the other player. The local player is Alice; Bob is the room's player 2.
 using System.Linq;
 using UnityEngine;

@@ -50,8 +50,7 @@ namespace UnityEngine
             GameObject source = component != null ? component.gameObject : original as GameObject;
             if (source == null)
             {
-                Object copy = (Object)original.MemberwiseClone();
-                return copy;
+                return (Object)original.MemberwiseClone();
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, map);
