@@ -281,7 +281,7 @@ public static class PhotonNetwork
 				{
 					continue;
 				}
-				object[] args = Fits(method, parameters) ? parameters : Fits(method, withInfo) ? withInfo : null;
+				object[] args = Engine.Fits(method, parameters) ? parameters : Engine.Fits(method, withInfo) ? withInfo : null;
 				if (args == null)
 				{
 					continue;
@@ -299,24 +299,6 @@ public static class PhotonNetwork
 			}
 		}
 		return found;
-	}
-
-	static bool Fits(MethodInfo method, object[] args)
-	{
-		ParameterInfo[] types = method.GetParameters();
-		if (types.Length != args.Length)
-		{
-			return false;
-		}
-		for (int i = 0; i < args.Length; i++)
-		{
-			Type type = types[i].ParameterType;
-			if (args[i] == null ? type.IsValueType : !type.IsInstanceOfType(args[i]))
-			{
-				return false;
-			}
-		}
-		return true;
 	}
 
 	internal static void Reset()

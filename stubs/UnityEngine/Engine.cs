@@ -354,13 +354,20 @@ namespace UnityEngine
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Length == 0 && none == null) none = m;
                 if (ps.Length != args.Length) continue;
-                bool fits = true;
-                for (int i = 0; i < ps.Length; i++)
-                    fits &= args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i]);
-                if (fits) return m;
+                if (Fits(m, args)) return m;
                 if (sameCount == null) sameCount = m;
             }
             return sameCount ?? none;
+        }
+
+        // Whether the method takes exactly these arguments (null only where the parameter is not a value type).
+        internal static bool Fits(MethodInfo method, object[] args)
+        {
+            ParameterInfo[] ps = method.GetParameters();
+            if (ps.Length != args.Length) return false;
+            for (int i = 0; i < ps.Length; i++)
+                if (args[i] == null ? ps[i].ParameterType.IsValueType : !ps[i].ParameterType.IsInstanceOfType(args[i])) return false;
+            return true;
         }
 
         static void Step(Routine r)
