@@ -252,8 +252,7 @@ public static class Program
         catch (Exception e)
         {
             // as Unity logs what a handler throws and goes on
-            string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
-            Engine.Log(e.GetType().Name + ": " + e.Message + (at.Length > 0 ? "\n  " + at : ""));
+            Engine.LogException(e);
         }
     }
 

@@ -175,7 +175,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void LogException(Exception e)
+        public static void LogException(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
