@@ -15,6 +15,9 @@ public static class Scenes
     public const string Lobby = "ChallengeLobby";
     public const string Board = "Board";
 
+    // The four characters, in the order of their numbers (1 to 4) in singlePlayerInfo.
+    static readonly string[] Characters = { "Pinky", "Bluey", "Slimey", "Yeti" };
+
     // What the pointer moving onto or off a UI widget calls (Unity's EventTrigger pointer enter / exit).
     public static Dictionary<GameObject, Action> HoverEnter = new Dictionary<GameObject, Action>();
     public static Dictionary<GameObject, Action> HoverExit = new Dictionary<GameObject, Action>();
@@ -351,18 +354,17 @@ public static class Scenes
         NewScene();
 
         // prefabs: the four characters' pieces and overlords, the squares, the glow and the translucent pieces
-        string[] characters = { "Pinky", "Bluey", "Slimey", "Yeti" };
         GameObject[] pieces = new GameObject[4], overlords = new GameObject[4], evolved = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            GameObject piece = Svg(characters[i] + " Piece", null, "Player 1 Piece");
+            GameObject piece = Svg(Characters[i] + " Piece", null, "Player 1 Piece");
             piece.AddComponent<SphereCollider>();
             piece.AddComponent<Animation>();
             piece.AddComponent<player1PieceClicked>().audioSource = Sound(piece, "Squeak");
             pieces[i] = Engine.MakePrefab(piece);
-            overlords[i] = Engine.MakePrefab(Svg(characters[i] + " Overlord", null, null));
+            overlords[i] = Engine.MakePrefab(Svg(Characters[i] + " Overlord", null, null));
             Sound(overlords[i], "Overlord");
-            evolved[i] = Engine.MakePrefab(Svg(characters[i] + " Evolved Overlord", null, null));
+            evolved[i] = Engine.MakePrefab(Svg(Characters[i] + " Evolved Overlord", null, null));
             Sound(evolved[i], "Overlord");
         }
         GameObject square = Svg("Square", null, "Empty Space");
@@ -639,11 +641,10 @@ public static class Scenes
     // A lobby player's four characters, in a group: turning one on picks it (1 to 4).
     static void CharacterToggles(string prefix, GameObject parent, ToggleGroup group, string[] tags, Action<int> pick)
     {
-        string[] characters = { "Pinky", "Bluey", "Slimey", "Yeti" };
         for (int i = 0; i < 4; i++)
         {
             int character = i + 1;
-            MakeToggle(prefix + " " + characters[i] + " Toggle", parent, group, false, on =>
+            MakeToggle(prefix + " " + Characters[i] + " Toggle", parent, group, false, on =>
             {
                 if (on)
                 {
